@@ -1,5 +1,5 @@
-using Bradario.Framework.GDK;
-using Bradario.Framework.GDK.Controls.Views;
+using Sixx.Framework.GDK;
+using Sixx.Framework.GDK.Controls.Views;
 
 namespace SpaceSomething.Common
 {

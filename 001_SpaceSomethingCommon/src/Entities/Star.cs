@@ -7,7 +7,7 @@ namespace SpaceSomething.Common.Entities
     /// <summary>
     /// A one-off background dot that starts just above the top edge and falls straight down.
     /// </summary>
-    public sealed class Star
+    public class Star
     {
         public Star(Texture2D texture, int positionLimit)
         {

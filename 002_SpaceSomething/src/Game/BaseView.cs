@@ -8,7 +8,6 @@ using Sixx.Framework.GDK.Constants;
 using Sixx.Framework.GDK.Controls;
 using Sixx.Framework.GDK.Architecture;
 using SpaceSomething.Game.Constants;
-using SpaceSomething.Game.Views;
 using SpaceSomething.Views;
 using Sixx.Common.Model;
 

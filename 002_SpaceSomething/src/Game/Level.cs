@@ -11,7 +11,7 @@ namespace SpaceSomething.Game
 	{
 		public VideoView? Cutscene { get; set; }
 		public MissionView? Mission { get; set; }
-		public BaseView? BaseView { get; set; }
+		public SpaceSomething.Views.BaseView? BaseView { get; set; }
 
 		/// <summary>
 		/// Skips null views and keeps the order base, mission, cutscene so the later ones are added

@@ -311,7 +311,7 @@ namespace SpaceSomething.Game
 			{
 				Cutscene = GetCutscene(campaign.BeforeCutscene),
 				Mission = BuildMissionViewFromCampaign(campaign),
-				BaseView = new BaseView(missionView, zoneView)
+				BaseView = new SpaceSomething.Views.BaseView(missionView, zoneView)
 			};
 
 			return level;

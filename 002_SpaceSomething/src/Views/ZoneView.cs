@@ -252,12 +252,12 @@ namespace SpaceSomething.Views
 
                             if (direction.Contains(Direction.Right))
                             {
-                                offset += new Vector2(10, 0);
+                                offset += new Vector2(-10, 0);
                             }
 
                             if (direction.Contains(Direction.Left))
                             {
-                                offset += new Vector2(-10, 0);
+                                offset += new Vector2(10, 0);
                             }
 
                             this.PlayerShip.Position = this.PlayerShip.Position.Add(offset).ToPoint();

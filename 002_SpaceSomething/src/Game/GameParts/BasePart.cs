@@ -27,7 +27,7 @@ namespace SpaceSomething.Game.GameParts
 			// The casts throw if these IDs point at parts of another type.
 			var mView = (MissionView)MissionManager.GetGamePartForId(MissionPartId, storage).GetViewForGamePart(storage);
 			var zView = (ZoneView)MissionManager.GetGamePartForId(ZonePartId, storage).GetViewForGamePart(storage);
-			return new BaseView(mView, zView);
+			return new SpaceSomething.Views.BaseView(mView, zView);
 		}
 	}
 }

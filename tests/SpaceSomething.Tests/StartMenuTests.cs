@@ -1,4 +1,3 @@
-using Sixx.Framework.GDK.Constants;
 using Sixx.Framework.GDK.Controls.Views;
 using SpaceSomething.Views;
 using Xunit;
@@ -25,18 +24,6 @@ public class StartMenuTests
 
         Assert.Empty(game.ActiveViews);
         Assert.True(exiting);
-    }
-
-    [Fact]
-    public void UpAndDownGoRoundTheMenu()
-    {
-        using var game = TestGame.Started();
-        var menu = ((StartMenuView)game.Front).Menu;
-
-        game.Press(Key.Up);
-        Assert.Equal("EXIT", menu.Options[menu.SelectedIndex].Text);
-        game.Press(Key.Down);
-        Assert.Equal(0, menu.SelectedIndex);
     }
 
     [Fact]

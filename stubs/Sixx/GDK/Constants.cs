@@ -6,7 +6,6 @@ namespace Sixx.Framework.GDK.Constants
     /// </summary>
     public enum KeyType
     {
-        None,
         Up,
         Down,
         Left,

@@ -31,7 +31,7 @@ namespace Sixx.Framework.GDK.Controls.Views
         {
         }
 
-        /// <param name="speed">Pixels a update while sliding.</param>
+        /// <param name="speed">Pixels an update while sliding.</param>
         /// <param name="displayTime">Updates the texture rests in place.</param>
         public ToastView(Texture2D texture, Direction direction, Point position, int speed, int displayTime)
             : this(texture, direction, (Point?)position, speed, displayTime)

@@ -20,7 +20,7 @@ public class Game1 : Sixx.Framework.GDK.Architecture.Game
     {
         Content.RootDirectory = "Content";
         Window.Title = "SpaceSomething";
-        StorageDevice = new FolderStorageDevice(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "SpaceSomething"));
+        StorageDevice = new FolderStorageDevice(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "SpaceSomething"));
     }
 
     protected override void LoadContent()

@@ -1,3 +1,4 @@
+using Microsoft.Xna.Framework;
 using Sixx.Framework.GDK.Controls.Views;
 using SpaceSomething.Views;
 using Xunit;
@@ -44,6 +45,10 @@ public class StartMenuTests
         game.Choose("TEST TOAST");
 
         Assert.IsType<ToastView>(game.Front);
+        game.Frames(20);
+        var inside = game.Screen(new Rectangle(4, 4, 492, 92));
+        Assert.Equal(Color.Black, inside.GroupBy(pixel => pixel).MaxBy(colour => colour.Count()).Key);
+        Assert.Contains(inside, pixel => pixel.R > 200 && pixel.G > 200 && pixel.B > 200);
         game.RunUntil(() => game.Front is StartMenuView);
     }
 }

@@ -1,3 +1,4 @@
+using Microsoft.Xna.Framework;
 using Sixx.Framework.GDK.Architecture;
 using Sixx.Framework.GDK.Constants;
 using Sixx.Framework.GDK.Controls.Views;
@@ -90,6 +91,17 @@ public sealed class TestGame : Game1
         }
 
         Assert.NotSame(view, Front);
+    }
+
+    /// <summary>
+    /// Draws the views once and reads the area back from the screen.
+    /// </summary>
+    public Color[] Screen(Rectangle area)
+    {
+        Draw(new GameTime());
+        var pixels = new Color[area.Width * area.Height];
+        GraphicsDevice.GetBackBufferData(area, pixels, 0, pixels.Length);
+        return pixels;
     }
 
     public string StoragePath(string path) => Path.Combine(Folder, path);

@@ -83,7 +83,7 @@ namespace Sixx.Framework.GDK.Architecture
         private void ShowAlert(Rectangle bounds, string text, Action afterClose)
         {
             WindowedTextView alert = null;
-            alert = new WindowedTextView(AlertFont, bounds, Color.LightGray, new Color(75, 0, 150), new Color(75, 0, 150), () =>
+            alert = new WindowedTextView(AlertFont, bounds, new Color(75, 0, 150), Color.LightGray, new Color(75, 0, 150), () =>
             {
                 alert.Deactivate();
                 afterClose?.Invoke();

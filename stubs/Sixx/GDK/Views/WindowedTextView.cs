@@ -8,10 +8,10 @@ using Sixx.Framework.GDK.Constants;
 namespace Sixx.Framework.GDK.Controls.Views
 {
     /// <summary>
-    /// A framed text box. The text is broken into lines and pages that fit the bounds; with a
-    /// CharacterDelay the letters of a page appear one by one, else the page shows at once on the
-    /// next Update. Select on a shown page turns it, and on the last page runs the completed
-    /// action.
+    /// A framed text box, its colours given as border, background and text. The text is broken
+    /// into lines and pages that fit the bounds; with a CharacterDelay the letters of a page appear
+    /// one by one, else the page shows at once on the next Update. Select on a shown page turns
+    /// it, and on the last page runs the completed action.
     /// </summary>
     public class WindowedTextView : View
     {
@@ -24,12 +24,12 @@ namespace Sixx.Framework.GDK.Controls.Views
         private int delayCount;
         private bool pageCompleteRaised;
 
-        public WindowedTextView(SpriteFont font, Rectangle bounds, Color backgroundColor, Color borderColor, Color textColor)
-            : this(font, bounds, backgroundColor, borderColor, textColor, null, null)
+        public WindowedTextView(SpriteFont font, Rectangle bounds, Color borderColor, Color backgroundColor, Color textColor)
+            : this(font, bounds, borderColor, backgroundColor, textColor, null, null)
         {
         }
 
-        public WindowedTextView(SpriteFont font, Rectangle bounds, Color backgroundColor, Color borderColor, Color textColor, Action completed, string text)
+        public WindowedTextView(SpriteFont font, Rectangle bounds, Color borderColor, Color backgroundColor, Color textColor, Action completed, string text)
         {
             Font = font;
             Bounds = bounds;

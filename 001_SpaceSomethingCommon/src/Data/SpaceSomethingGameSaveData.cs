@@ -20,8 +20,8 @@ namespace SpaceSomething.Common.Data
         {
             public const int Slot = 0;
             /// <summary>
-            /// These static lists are shared by every default-built save, so adding to one save's
-            /// CollectedCrystals changes the others.
+            /// Each default-built save gets its own copy of CollectedCrystals, so no two saves share
+            /// one list.
             /// </summary>
             public static readonly List<Ship> PlayerShips = new List<Ship>();
             public static readonly GDKGameSaveData GameSettings = GDKGameSaveData.Empty as GDKGameSaveData;
@@ -36,7 +36,7 @@ namespace SpaceSomething.Common.Data
                     PlayerShips = PlayerShips,
                     GameSettings = GameSettings,
                     GameState = GameState,
-                    CollectedCrystals = CollectedCrystals
+                    CollectedCrystals = new List<int>(CollectedCrystals)
                 };
             }
         }

@@ -233,7 +233,7 @@ namespace SpaceSomething
                     newCannon = new Cannon(
                         this,
                         CannonType.Gun,
-                        Defaults.LaserCannon.Cost,
+                        Defaults.GunCannon.Cost,
                         Defaults.GunCannon.Power,
                         Defaults.GunCannon.Speed,
                         new Vector2(0, 0)

@@ -84,6 +84,15 @@ public class CampaignTests
         game.Press(Key.Right);
         Assert.Equal(Constants.BaseAreaType.ViewMission, baseView.SelectedBaseArea);
 
+        // A step back and Enter in one frame pick the area the hand wraps to.
+        game.Held.Add(Key.Up);
+        game.Press(Key.Enter);
+        game.Held.Remove(Key.Up);
+        Assert.IsType<GameSelectionView>(game.Front);
+        game.Press(Key.Escape);
+        game.Press(Key.Right);
+        Assert.Same(baseView, game.Front);
+
         game.Press(Key.Enter);
         var briefing = Assert.IsType<MissionView>(game.Front);
         Assert.Equal(GlobalObjects.CurrentCampaign.BeforeText, briefing.Text);

@@ -12,6 +12,7 @@ public class ShopTests
         using var game = TestGame.Started();
         var ship = new DragonShip();
         ship.Life -= 30;
+        ship.AddCannon(Ship.CannonType.None, Ship.CannonSlot.Right);
         GlobalObjects.Points = 10000;
         var shop = new ShopView(ship);
         game.ActiveViews.Add(shop);
@@ -27,6 +28,27 @@ public class ShopTests
         game.Press(Key.Enter);
         Assert.Equal(Ship.CannonType.Gun, ship.LeftCannon.CannonType);
         Assert.Equal(200, ship.Bullets);
+        Assert.Equal(6850, GlobalObjects.Points);
+
+        // An empty slot offers the laser and then the gun.
+        game.Press(Key.Down);
+        game.Press(Key.Down);
+        game.Press(Key.Enter);
+        game.Press(Key.Down);
+        game.Press(Key.Down);
+        game.Press(Key.Enter);
+        game.Press(Key.Down);
+        game.Press(Key.Enter);
+        Assert.Equal(Ship.CannonType.Gun, ship.RightCannon.CannonType);
+        Assert.Equal(3850, GlobalObjects.Points);
+
+        game.Press(Key.Down);
+        game.Press(Key.Down);
+        game.Press(Key.Enter);
+        game.Press(Key.Enter);
+        game.Press(Key.Enter);
+        Assert.Equal(Ship.CannonType.Gun, ship.LeftCannon.CannonType);
+        Assert.Equal(3850, GlobalObjects.Points);
 
         game.Press(Key.Down);
         game.Press(Key.Enter);
@@ -34,7 +56,7 @@ public class ShopTests
         game.Press(Key.Down);
         game.Press(Key.Enter);
         Assert.Equal(7, ship.MoveSpeed);
-        Assert.Equal(8350, GlobalObjects.Points);
+        Assert.Equal(2350, GlobalObjects.Points);
 
         GlobalObjects.Points = 500;
         game.Press(Key.Up);

@@ -171,8 +171,10 @@ public class ZoneTests
         var zone = new ZoneView(GlobalObjects.Hanger[0], new Dictionary<Ship.ShipType, int> { { Ship.ShipType.Rock, 1 } }, 3);
         game.ActiveViews.Add(zone);
         zone.PlayerShip.Life = 0;
-        game.Frames();
+        game.Frames(3);
         Assert.IsType<GameOverView>(game.Front);
+        Assert.Single(game.ActiveViews.Items.OfType<GameOverView>());
+        Assert.False(zone.IsActive);
         game.Choose("MAIN MENU");
         Assert.IsType<StartMenuView>(Assert.Single(game.ActiveViews));
     }

@@ -124,9 +124,15 @@ namespace SpaceSomething.Game {
                 SelectedBaseAreaIndex++;
             }
 
+            // Wraps at both ends: from index 0 a step back lands on 3, and from index 3 a step
+            // forward lands on 0.
+            if (SelectedBaseAreaIndex < 0) {
+                SelectedBaseAreaIndex = Constants.BaseAreaList.Count - 1;
+            } else if (SelectedBaseAreaIndex >= Constants.BaseAreaList.Count) {
+                SelectedBaseAreaIndex = 0;
+            }
+
             if (pressedKeys.Contains(KeyType.Enter)) {
-                // The index is wrapped only after this block, so it can still be out of range here
-                // when a move key and Enter arrive in the same frame.
                 var selectedArea = Constants.BaseAreaList[SelectedBaseAreaIndex].Item1;
 
                 switch (selectedArea) {
@@ -145,14 +151,6 @@ namespace SpaceSomething.Game {
                         Deactivate();
                         break;
                 }
-            }
-
-            // Wraps at both ends: from index 0 a step back lands on 3, and from index 3 a step
-            // forward lands on 0.
-            if (SelectedBaseAreaIndex < 0) {
-                SelectedBaseAreaIndex = Constants.BaseAreaList.Count - 1;
-            } else if (SelectedBaseAreaIndex >= Constants.BaseAreaList.Count) {
-                SelectedBaseAreaIndex = 0;
             }
         }
 

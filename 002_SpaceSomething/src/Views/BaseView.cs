@@ -131,6 +131,14 @@ public class BaseView : View
         if (pressedKeys.Contains(KeyType.Down))
             SelectedBaseAreaIndex += 1;
 
+        // Wrap-around runs before Select, so a Select in the same frame as a move reads the
+        // wrapped index. Only one step is taken per key per frame, so a single check each way is
+        // enough.
+        if (SelectedBaseAreaIndex < 0)
+            SelectedBaseAreaIndex = Constants.BaseAreaList.Count - 1;
+        else if (SelectedBaseAreaIndex >= Constants.BaseAreaList.Count)
+            SelectedBaseAreaIndex = 0;
+
         if (pressedKeys.Contains(KeyType.Select))
         {
             BaseAreaType selectedBaseArea = Constants.BaseAreaList[SelectedBaseAreaIndex].type;
@@ -167,14 +175,6 @@ public class BaseView : View
                     break;
             }
         }
-
-        // Wrap-around runs after Select, so a Select in the same frame as a move reads the
-        // unwrapped index. Moving Up from 0 gives -1, which is out of range for BaseAreaList. Only
-        // one step is taken per key per frame, so a single check each way is enough.
-        if (SelectedBaseAreaIndex < 0)
-            SelectedBaseAreaIndex = Constants.BaseAreaList.Count - 1;
-        else if (SelectedBaseAreaIndex >= Constants.BaseAreaList.Count)
-            SelectedBaseAreaIndex = 0;
 
     }
 

@@ -103,7 +103,7 @@ namespace SpaceSomething.Views
             {
                 buyLeft.Add(new MenuOption("LASER CANNON FOR 5000", true, this.BuyLeftLaserCannon));
             }
-            else if (leftType != CannonType.Gun)
+            if (leftType != CannonType.Gun)
             {
                 buyLeft.Add(new MenuOption("GUN CANNON FOR 3000", true, this.BuyLeftGunCannon));
             }
@@ -113,7 +113,7 @@ namespace SpaceSomething.Views
             {
                 buyMiddle.Add(new MenuOption("LASER CANNON FOR 5000", true, this.BuyMiddleLaserCannon));
             }
-            else if (middleType != CannonType.Gun)
+            if (middleType != CannonType.Gun)
             {
                 buyMiddle.Add(new MenuOption("GUN CANNON FOR 3000", true, this.BuyMiddleGunCannon));
             }
@@ -123,7 +123,7 @@ namespace SpaceSomething.Views
             {
                 buyRight.Add(new MenuOption("LASER CANNON FOR 5000", true, this.BuyRightLaserCannon));
             }
-            else if (rightType != CannonType.Gun)
+            if (rightType != CannonType.Gun)
             {
                 buyRight.Add(new MenuOption("GUN CANNON FOR 3000", true, this.BuyRightGunCannon));
             }
@@ -263,13 +263,17 @@ namespace SpaceSomething.Views
         private void BuyMiddleGunCannon(object sender, EventArgs e) => this.BuyGunCannon(CannonSlot.Middle);
         private void BuyRightGunCannon(object sender, EventArgs e) => this.BuyGunCannon(CannonSlot.Right);
         /// <summary>
-        /// Adds the cannon to the slot and gives 200 bullets with it. The menu is then rebuilt so
-        /// the buy, upgrade and bullet options match the new cannon type.
+        /// For 3000 points, adds the cannon to the slot and gives 200 bullets with it. The menu is
+        /// then rebuilt so the buy, upgrade and bullet options match the new cannon type.
         /// </summary>
         private void BuyGunCannon(CannonSlot slot)
         {
-            this.PlayerShip.AddCannon(CannonType.Gun, slot);
-            this.PlayerShip.Bullets += 200;
+            if (GlobalObjects.Points >= 3000)
+            {
+                GlobalObjects.Points -= 3000;
+                this.PlayerShip.AddCannon(CannonType.Gun, slot);
+                this.PlayerShip.Bullets += 200;
+            }
 
             this.MenuView.CloseMenu();
             RebuildMenu();
@@ -278,13 +282,17 @@ namespace SpaceSomething.Views
         private void BuyMiddleLaserCannon(object sender, EventArgs e) => this.BuyLaserCannon(CannonSlot.Middle);
         private void BuyRightLaserCannon(object sender, EventArgs e) => this.BuyLaserCannon(CannonSlot.Right);
         /// <summary>
-        /// Adds the laser to the slot and raises EnergyRechargeRate by 15. The menu is rebuilt
-        /// afterwards for the same reason as with guns.
+        /// For 5000 points, adds the laser to the slot and raises EnergyRechargeRate by 15. The menu
+        /// is rebuilt afterwards for the same reason as with guns.
         /// </summary>
         private void BuyLaserCannon(CannonSlot slot)
         {
-            this.PlayerShip.AddCannon(CannonType.Laser, slot);
-            this.PlayerShip.EnergyRechargeRate += 15;
+            if (GlobalObjects.Points >= 5000)
+            {
+                GlobalObjects.Points -= 5000;
+                this.PlayerShip.AddCannon(CannonType.Laser, slot);
+                this.PlayerShip.EnergyRechargeRate += 15;
+            }
 
             this.MenuView.CloseMenu();
             RebuildMenu();
@@ -485,7 +493,7 @@ namespace SpaceSomething.Views
 
             spriteBatch.DrawString(GlobalObjects.Fonts["HUDFont"], "ENERGY:", new Vector2(151, 1), Color.White);
 
-            if (ship.Life > 0)
+            if (ship.Energy > 0)
             {
                 spriteBatch.Draw(GlobalObjects.GameTextures["EnergyLeft"], new Vector2(220, 2), Color.White);
             }

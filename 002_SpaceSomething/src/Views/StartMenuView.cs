@@ -76,8 +76,8 @@ namespace SpaceSomething.Views
                     gameParts.Add(GamePart.FromJson(gamePartData));
                 }
 
-                //  delete all files from the directory
-                new DirectoryInfo(directory).GetFiles().AsEnumerable().ToList().ForEach(f => f.Delete());
+                //  delete the json files, which are all written again below, from the directory
+                new DirectoryInfo(directory).GetFiles("*.json").AsEnumerable().ToList().ForEach(f => f.Delete());
 
                 //  delete all files from the storageDevice directory
                 storageDevice.DeleteFilesInFolder("GameParts", true);

@@ -283,22 +283,6 @@ namespace SpaceSomething.Views
                             GlobalObjects.Flags["PlayerTookDamage"] = "yes";
                         }
 
-                        // Bounds assume a 500 by 500 play area; the player is clamped only at the
-                        // bottom and sides, and enemies only at the sides.
-                        if (this.PlayerShip.Position.Y + this.PlayerShip.Height > 500)
-                        {
-                            this.PlayerShip.Position = new Point(this.PlayerShip.Position.X, 500 - this.PlayerShip.Height);
-                        }
-
-                        if (this.PlayerShip.Position.X < 0)
-                        {
-                            this.PlayerShip.Position = new Point(0, this.PlayerShip.Position.Y);
-                        }
-                        else if (this.PlayerShip.Position.X + this.PlayerShip.Width > 500)
-                        {
-                            this.PlayerShip.Position = new Point(500 - this.PlayerShip.Width, this.PlayerShip.Position.Y);
-                        }
-
                         if (otherShip.Position.X < 0)
                         {
                             otherShip.Position = new Point(0, otherShip.Position.Y);
@@ -311,6 +295,22 @@ namespace SpaceSomething.Views
                         // Enemy shots are collected into a snapshot so the player can be hit by
                         // both loose and ship-owned projectiles in one pass.
                         allProjectiles.AddRange(otherShip.Projectiles);
+                    }
+
+                    // Bounds assume a 500 by 500 play area; the player is clamped only at the
+                    // bottom and sides, and enemies only at the sides.
+                    if (this.PlayerShip.Position.Y + this.PlayerShip.Height > 500)
+                    {
+                        this.PlayerShip.Position = new Point(this.PlayerShip.Position.X, 500 - this.PlayerShip.Height);
+                    }
+
+                    if (this.PlayerShip.Position.X < 0)
+                    {
+                        this.PlayerShip.Position = new Point(0, this.PlayerShip.Position.Y);
+                    }
+                    else if (this.PlayerShip.Position.X + this.PlayerShip.Width > 500)
+                    {
+                        this.PlayerShip.Position = new Point(500 - this.PlayerShip.Width, this.PlayerShip.Position.Y);
                     }
 
                     foreach (var projectile in allProjectiles)
@@ -480,6 +480,7 @@ namespace SpaceSomething.Views
                     }
 
                     this.ActiveToastView?.Deactivate();
+                    this.Deactivate();
                     return;
                 }
             }

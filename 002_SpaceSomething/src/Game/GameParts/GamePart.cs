@@ -21,7 +21,8 @@ public abstract class GamePart
     {
         GamePart gamePart = null;
         
-        var info = JsonDocument.Parse(json).RootElement;
+        using var document = JsonDocument.Parse(json);
+        var info = document.RootElement;
         info = info.GetProperty("Type");
         
         // GetInt32 throws if "Type" is missing or not an integer number.

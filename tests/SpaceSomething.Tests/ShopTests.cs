@@ -42,6 +42,7 @@ public class ShopTests
         Assert.Equal(Ship.CannonType.Gun, ship.RightCannon.CannonType);
         Assert.Equal(3850, GlobalObjects.Points);
 
+        // A laser for 5000 is refused with 3850 points.
         game.Press(Key.Down);
         game.Press(Key.Down);
         game.Press(Key.Enter);

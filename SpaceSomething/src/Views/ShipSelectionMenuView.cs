@@ -203,13 +203,13 @@ namespace SpaceSomething.Views
 
             // The width limit is 470 pixels. Rows are cut at 470 - 31 = 439 pixels, leaving a
             // margin for the 15 pixel indent.
-            int maxWith = 470;
+            int maxWidth = 470;
 
             List<string> descriptionRows = new List<string>();
 
             // Descriptions that fit are drawn as one row. Longer ones are cut by character count,
             // not at word boundaries.
-            if (this.Font.MeasureString(this.SelectableShips[this.SelectedShipIndex].ShipDescription).X > maxWith)
+            if (this.Font.MeasureString(this.SelectableShips[this.SelectedShipIndex].ShipDescription).X > maxWidth)
             {
                 string description = this.SelectableShips[this.SelectedShipIndex].ShipDescription;
 
@@ -225,7 +225,7 @@ namespace SpaceSomething.Views
                         length++;
                         measuredLength = (int)this.Font.MeasureString(description.Remove(length, description.Length - length)).X;
                     }
-                    while (length < description.Length && measuredLength <= maxWith - 31);
+                    while (length < description.Length && measuredLength <= maxWidth - 31);
 
                     if (length < description.Length)
                     {

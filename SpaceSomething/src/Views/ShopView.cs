@@ -60,7 +60,7 @@ namespace SpaceSomething.Views
         private MenuView GetShopMenu()
         {
             var hasLeftCannon = PlayerShip.CannonPositions.HasFlag(CannonSlot.Left);
-            var hasMiddleCannos = PlayerShip.CannonPositions.HasFlag(CannonSlot.Middle);
+            var hasMiddleCannon = PlayerShip.CannonPositions.HasFlag(CannonSlot.Middle);
             var hasRightCannon = PlayerShip.CannonPositions.HasFlag(CannonSlot.Right);
 
             var leftType = this.PlayerShip.LeftCannon?.CannonType ?? CannonType.None;
@@ -108,7 +108,7 @@ namespace SpaceSomething.Views
                 buyLeft.Add(new MenuOption("GUN CANNON FOR 3000", true, this.BuyLeftGunCannon));
             }
 
-            buyCannons.Add(new MenuOption("BUY MIDDLE CANNON", hasMiddleCannos, new Menu("BUY MIDDLE CANNON", buyMiddle, null)));
+            buyCannons.Add(new MenuOption("BUY MIDDLE CANNON", hasMiddleCannon, new Menu("BUY MIDDLE CANNON", buyMiddle, null)));
             if (middleType != CannonType.Laser)
             {
                 buyMiddle.Add(new MenuOption("LASER CANNON FOR 5000", true, this.BuyMiddleLaserCannon));
@@ -141,7 +141,7 @@ namespace SpaceSomething.Views
             }
             upgradeLeft.Add(new MenuOption("ADD BARREL FOR 3000", true, this.AddLeftBarrel));
 
-            upgradeCannons.Add(new MenuOption("MIDDLE CANNON", hasMiddleCannos, new Menu("UPGRADE MIDDLE CANNON", upgradeMiddle, null)));
+            upgradeCannons.Add(new MenuOption("MIDDLE CANNON", hasMiddleCannon, new Menu("UPGRADE MIDDLE CANNON", upgradeMiddle, null)));
             if (middleType == CannonType.Laser)
             {
                 upgradeMiddle.Add(new MenuOption("UPGRADE WIRING FOR 2500", true, this.UpgradeMiddleWiring));

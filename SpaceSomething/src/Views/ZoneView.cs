@@ -64,7 +64,7 @@ namespace SpaceSomething.Views
             this.NextInformationalPopup = this.InformationalPopupWait;
             this.IsInformationalPopupShowing = false;
 
-            this.MaximumEnemiesOnSCreen = maximumEnemiesOnScreen;
+            this.MaximumEnemiesOnScreen = maximumEnemiesOnScreen;
 
             this.ControlScheme = new ControlScheme
             {
@@ -119,7 +119,7 @@ namespace SpaceSomething.Views
 
         private bool IsInformationalPopupShowing { get; set; }
 
-        private int MaximumEnemiesOnSCreen { get; set; }
+        private int MaximumEnemiesOnScreen { get; set; }
 
         private ToastView ActiveToastView { get; set; }
 
@@ -173,7 +173,7 @@ namespace SpaceSomething.Views
 
                 // Ships includes the player, so with the default limit of 5 up to 5 enemies can
                 // end up on screen, because a spawn is allowed when the count is 5.
-                if (this.Ships.Count <= this.MaximumEnemiesOnSCreen)
+                if (this.Ships.Count <= this.MaximumEnemiesOnScreen)
                 {
                     if (--this.NextEnemy <= 0)
                     {

@@ -18,9 +18,9 @@ namespace SpaceSomething.Common.Entities
             // Next throws.
             Position = new Point(Random.Shared.Next(0, positionLimit - Size), -Size);
 
-            // shd is 1 to 4; brighter stars are faster, which gives a parallax look.
-            int shd = Random.Shared.Next(1, 5);
-            switch (shd)
+            // shade is 1 to 4; brighter stars are faster, which gives a parallax look.
+            int shade = Random.Shared.Next(1, 5);
+            switch (shade)
             {
                 case 4:
                     Color = Color.White;
@@ -36,9 +36,9 @@ namespace SpaceSomething.Common.Entities
                     break;
             }
 
-            // Speed ranges from 10 (size 1, dark gray) to 30 (size 2, white), e.g. size 2 with shd
-            // 3 gives 25.
-            Speed = (Size * 5) + (shd * 5);
+            // Speed ranges from 10 (size 1, dark gray) to 30 (size 2, white), e.g. size 2 with
+            // shade 3 gives 25.
+            Speed = (Size * 5) + (shade * 5);
         }
 
         public Texture2D Texture { get; set; }

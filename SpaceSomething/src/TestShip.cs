@@ -110,9 +110,9 @@ namespace SpaceSomething
             if (MiddleCannon != null)
                 MiddleCannon.Draw(spriteBatch);
 
-            foreach (var item in Projectiles)
+            foreach (var projectile in Projectiles)
             {
-                item.Draw(spriteBatch);
+                projectile.Draw(spriteBatch);
             }
 
             // Only computer-controlled ships show a health bar.
@@ -127,26 +127,26 @@ namespace SpaceSomething
         public override void AddCannon(CannonType type, CannonSlot slot)
         {
 
-            Cannon newGun = null;
+            Cannon newCannon = null;
 
-            // A type outside the listed cases leaves newGun null, and the overload below then
+            // A type outside the listed cases leaves newCannon null, and the overload below then
             // dereferences it.
             switch (type)
             {
                 case CannonType.Gun:
-                    newGun = new Cannon(this, CannonType.Gun, 60, 200, 20, new Vector2(0));
+                    newCannon = new Cannon(this, CannonType.Gun, 60, 200, 20, new Vector2(0));
                     break;
                 case CannonType.Laser:
-                    newGun = new Cannon(this, CannonType.Laser, 50, 1, 25, new Vector2(0));
+                    newCannon = new Cannon(this, CannonType.Laser, 50, 1, 25, new Vector2(0));
                     break;
                 case CannonType.None:
-                    newGun = new Cannon(this, CannonType.None, 0, 0, 0, new Vector2(0));
+                    newCannon = new Cannon(this, CannonType.None, 0, 0, 0, new Vector2(0));
                     break;
                 default:
                     break;
             }
 
-            AddCannon(newGun, slot);
+            AddCannon(newCannon, slot);
         }
 
         /// <summary>
@@ -155,7 +155,7 @@ namespace SpaceSomething
         /// </summary>
         public override void AddCannon(Cannon newCannon, CannonSlot slot)
         {
-            newCannon.AttachedTo = (Ship)this;
+            newCannon.AttachedTo = this;
 
             // Set the position of the cannon
             if (slot == CannonSlot.Middle)

@@ -319,7 +319,7 @@ namespace SpaceSomething.Game
 
 		private static ZoneView BuildZoneViewForCampaign(Campaign campaign)
 		{
-			var dictionary = new Dictionary<Ship.ShipType, int>()
+			var enemyAmounts = new Dictionary<Ship.ShipType, int>()
 			{
 				{ Ship.ShipType.Lurker, 0 },
 				{ Ship.ShipType.Seeker, 0 },
@@ -335,12 +335,12 @@ namespace SpaceSomething.Game
 			{
 				// The upper bound of Next is exclusive, so types 1 to 5 are picked; Rock and Drone
 				// come only from fixed counts.
-				var num = (Ship.ShipType)Random.Next(1, 6);
-				dictionary[num]++;
+				var randomEnemyType = (Ship.ShipType)Random.Next(1, 6);
+				enemyAmounts[randomEnemyType]++;
 			}
 
 			// The player's first hangar ship fights; Hanger must not be empty.
-			var zoneView = new ZoneView(GlobalObjects.Hanger[0], dictionary, 0,false, 5,
+			var zoneView = new ZoneView(GlobalObjects.Hanger[0], enemyAmounts, 0,false, 5,
 			  //onSuccessAction
 			  (zoneView) =>
 			  {
@@ -492,8 +492,8 @@ namespace SpaceSomething.Game
 					AllowTrailingCommas = false,
 					WriteIndented = true
 				});
-			using StreamWriter reader = new(Game.StorageDevice.OpenFile("CampaignList.dat", FileMode.Create, FileAccess.ReadWrite));
-			reader.Write(json);
+			using StreamWriter writer = new(Game.StorageDevice.OpenFile("CampaignList.dat", FileMode.Create, FileAccess.ReadWrite));
+			writer.Write(json);
 		}
 
 		//Janky animated images loading from a file.
@@ -549,8 +549,8 @@ namespace SpaceSomething.Game
 					AllowTrailingCommas = false,
 					WriteIndented = true
 				});
-			using StreamWriter reader = new(Game.StorageDevice.OpenFile("MissionViewCharacters.dat", FileMode.Create, FileAccess.ReadWrite));
-			reader.Write(json);
+			using StreamWriter writer = new(Game.StorageDevice.OpenFile("MissionViewCharacters.dat", FileMode.Create, FileAccess.ReadWrite));
+			writer.Write(json);
 		}
 
 

@@ -122,9 +122,9 @@ namespace SpaceSomething.Views
 
                     // FileMode.Create truncates any existing file. The same text is written to the
                     // storage device and to the local assets folder so both copies stay identical.
-                    using (var assetFileStream = new StreamWriter(storageDevice.OpenFile($"GameParts/{filename}", FileMode.Create, FileAccess.Write)))
+                    using (var storageFileStream = new StreamWriter(storageDevice.OpenFile($"GameParts/{filename}", FileMode.Create, FileAccess.Write)))
                     {
-                        assetFileStream.Write(serializedGamePart);
+                        storageFileStream.Write(serializedGamePart);
                     }
 
                     using (var localFileStream = new StreamWriter(File.Open(Path.Combine(directory, filename), FileMode.Create, FileAccess.Write)))
@@ -290,30 +290,30 @@ namespace SpaceSomething.Views
             }
 
             // Each demo ship is spaced 75 px apart from x = 25 to x = 450, and all start at y = 0.
-            var enemy = new KnightShip(25, 0, false);
-            enemy.AddCannon(Ship.CannonType.Laser, Ship.CannonSlot.Left);
-            enemy.AddCannon(Ship.CannonType.Laser, Ship.CannonSlot.Middle);
-            enemy.AddCannon(Ship.CannonType.Laser, Ship.CannonSlot.Right);
+            var knight = new KnightShip(25, 0, false);
+            knight.AddCannon(Ship.CannonType.Laser, Ship.CannonSlot.Left);
+            knight.AddCannon(Ship.CannonType.Laser, Ship.CannonSlot.Middle);
+            knight.AddCannon(Ship.CannonType.Laser, Ship.CannonSlot.Right);
             // Doubling move and cannon speed makes the demo livelier than regular play. Each
             // cannon speed is doubled only after that cannon has been added.
-            enemy.MoveSpeed *= 2;
-            enemy.LeftCannon.Speed *= 2;
-            enemy.MiddleCannon.Speed *= 2;
-            enemy.RightCannon.Speed *= 2;
+            knight.MoveSpeed *= 2;
+            knight.LeftCannon.Speed *= 2;
+            knight.MiddleCannon.Speed *= 2;
+            knight.RightCannon.Speed *= 2;
             var rock = new RockShip(75, 0, false);
             rock.RotationSpeed = 2;
             var lurker = new LurkerShip(150, 0, false);
             lurker.AddCannon(Ship.CannonType.Laser, Ship.CannonSlot.Middle);
             lurker.MoveSpeed *= 2;
             lurker.MiddleCannon.Speed *= 2;
-            var surprise = new DragonShip(225, 0, false);
-            surprise.AddCannon(Ship.CannonType.Laser, Ship.CannonSlot.Left);
-            surprise.AddCannon(Ship.CannonType.Laser, Ship.CannonSlot.Middle);
-            surprise.AddCannon(Ship.CannonType.Laser, Ship.CannonSlot.Right);
-            surprise.MoveSpeed *= 2;
-            surprise.LeftCannon.Speed *= 2;
-            surprise.MiddleCannon.Speed *= 2;
-            surprise.RightCannon.Speed *= 2;
+            var dragon = new DragonShip(225, 0, false);
+            dragon.AddCannon(Ship.CannonType.Laser, Ship.CannonSlot.Left);
+            dragon.AddCannon(Ship.CannonType.Laser, Ship.CannonSlot.Middle);
+            dragon.AddCannon(Ship.CannonType.Laser, Ship.CannonSlot.Right);
+            dragon.MoveSpeed *= 2;
+            dragon.LeftCannon.Speed *= 2;
+            dragon.MiddleCannon.Speed *= 2;
+            dragon.RightCannon.Speed *= 2;
             var hydra = new HydraShip(300, 0, false);
             hydra.AddCannon(Ship.CannonType.Laser, Ship.CannonSlot.Middle);
             var seeker = new SeekerShip(375, 0, false);
@@ -330,10 +330,10 @@ namespace SpaceSomething.Views
             shooter.RightCannon.Speed *= 2;
             // Ships are appended on every Activate. Deactivate clears the list, so repeated
             // activations do not stack duplicates.
-            Ships.Add(enemy);
+            Ships.Add(knight);
             Ships.Add(rock);
             Ships.Add(lurker);
-            Ships.Add(surprise);
+            Ships.Add(dragon);
             Ships.Add(hydra);
             Ships.Add(seeker);
             Ships.Add(shooter);
@@ -393,9 +393,9 @@ namespace SpaceSomething.Views
                 Stars[i].Draw(spriteBatch);
             }
 
-            foreach (var e in Projectiles)
+            foreach (var projectile in Projectiles)
             {
-                e.Draw(spriteBatch);
+                projectile.Draw(spriteBatch);
             }
 
             // Ships are drawn in reverse order, so the first ship added ends up on top where ships

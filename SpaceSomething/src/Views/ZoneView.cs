@@ -182,9 +182,9 @@ namespace SpaceSomething.Views
                             // Only types with a remaining count are eligible, so the random pick
                             // never draws an exhausted type and the count at line 182 never goes
                             // below zero.
-                            var values = this.Occupants.Where(t => t.Value > 0).Select(t => t.Key).ToList();
+                            var eligibleTypes = this.Occupants.Where(t => t.Value > 0).Select(t => t.Key).ToList();
 
-                            var newShip = Ship.GetEnemyShip(values[GlobalObjects.Rand.Next(0, values.Count)]);
+                            var newShip = Ship.GetEnemyShip(eligibleTypes[GlobalObjects.Rand.Next(0, eligibleTypes.Count)]);
                             // Enemy life is cut to a fifth of the type's value and Life is set
                             // from it afterwards, so spawned enemies start at full reduced health.
                             newShip.MaxLife /= 5;

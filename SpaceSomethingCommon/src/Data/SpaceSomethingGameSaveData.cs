@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Bradario.Framework.GDK.Data;
 using SpaceSomething.Common.Constants;
 using SpaceSomething.Common.Entities;
-using GDKGameSaveData = Bradario.Framework.GDK.Data.GameSettings;
+using GDKGameSettings = Bradario.Framework.GDK.Data.GameSettings;
 namespace SpaceSomething.Common.Data
 {
     /// <summary>
@@ -24,7 +24,7 @@ namespace SpaceSomething.Common.Data
             /// one list.
             /// </summary>
             public static readonly List<Ship> PlayerShips = new List<Ship>();
-            public static readonly GDKGameSaveData GameSettings = GDKGameSaveData.Empty as GDKGameSaveData;
+            public static readonly GDKGameSettings GameSettings = GDKGameSettings.Empty as GDKGameSettings;
             public static readonly GameState GameState = GameState.None;
             public static readonly List<int> CollectedCrystals = new List<int>();
             
@@ -45,7 +45,7 @@ namespace SpaceSomething.Common.Data
         {
             public int Slot { get; set; }
             public List<Ship> PlayerShips { get; set; }
-            public GDKGameSaveData GameSettings { get; set; }
+            public GDKGameSettings GameSettings { get; set; }
             public GameState GameState { get; set; }
             public List<int> CollectedCrystals { get; set; }
         }

@@ -84,9 +84,7 @@ namespace SpaceSomething
         {
             get
             {
-                Ship ship = new RockShip(250, 0, false);
-
-                return ship;
+                return new RockShip(250, 0, false);
             }
         }
 
@@ -117,12 +115,7 @@ namespace SpaceSomething
 
         public override ShipActions GetAIActions()
         {
-            var result = ShipActions.None;
-
-            result |= ShipActions.MoveDown;
-            
-
-            return result;
+            return ShipActions.MoveDown;
 
         }
 

@@ -560,7 +560,6 @@ namespace SpaceSomething.Game
 		/// </summary>
 		public static GamePart GetGamePartForId(int id, IStorageDevice storage)
 		{
-			GamePart part = null;
 			// Loads files edited on disk before the lookup, so a part's new content is used.
 			if(GlobalObjects.GamePartsNeedRefresh)
 			{
@@ -574,12 +573,11 @@ namespace SpaceSomething.Game
 			}
 			else
 			{
-				part = part ?? new GameActionPart
+				return new GameActionPart
 				{
 					ActionType = GameActionPart.GameActionTypes.RestartGame
 				};
 			}
-			return part;
 		}
 
 		public static void WatchForGamePartChanges(IStorageDevice storage)

@@ -257,8 +257,6 @@ namespace SpaceSomething.Views
                         // for them.
                         GlobalObjects.LevelShipCounts = data.LevelShipCounts ?? new List<int>() { 0 };
 
-                        var level = data.Level;
-
                         // The campaign is derived from the loaded game state, so GameState must be
                         // set before this line.
                         GlobalObjects.CurrentCampaign = GlobalObjects.GetCampaignForGameState(GlobalObjects.GameState);

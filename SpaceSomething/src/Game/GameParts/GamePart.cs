@@ -22,11 +22,9 @@ public abstract class GamePart
         GamePart gamePart = null;
         
         using var document = JsonDocument.Parse(json);
-        var info = document.RootElement;
-        info = info.GetProperty("Type");
         
         // GetInt32 throws if "Type" is missing or not an integer number.
-        GamePartType type = (GamePartType)info.GetInt32();
+        GamePartType type = (GamePartType)document.RootElement.GetProperty("Type").GetInt32();
         // Unknown type numbers, including None (0), fall through and return null.
         switch (type)
         {

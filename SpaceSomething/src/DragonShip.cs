@@ -70,7 +70,6 @@ public sealed class DragonShip : Ship
 	/// </summary>
 	public DragonShip()
 	{
-		Projectiles = new List<Projectile>();
 		IsPlayer = true;
 		Projectiles = new List<Projectile>();
 		Type = ShipType.Dragon;

@@ -13,7 +13,6 @@ public sealed class EmptyShip : Ship
 {
 	public EmptyShip()
 	{
-		Projectiles = new List<Projectile>();
 		IsPlayer = false;
 		Projectiles = new List<Projectile>();
 		// A MaxLife of zero means Life starts at zero.

@@ -68,7 +68,6 @@ public sealed class HydraShip : Ship
 	/// </summary>
 	public HydraShip()
 	{
-		Projectiles = new List<Projectile>();
 		IsPlayer = true;
 		Projectiles = new List<Projectile>();
 		Type = ShipType.Hydra;

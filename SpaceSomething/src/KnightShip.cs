@@ -12,7 +12,6 @@ namespace SpaceSomething
     {
         public KnightShip()
         {
-            Projectiles = new List<Projectile>();
             IsPlayer = true;
 
             Projectiles = new List<Projectile>();

@@ -12,7 +12,6 @@ namespace SpaceSomething
 
         public LurkerShip()
         {
-            Projectiles = new List<Projectile>();
             IsPlayer = true;
 
             Projectiles = new List<Projectile>();

@@ -180,7 +180,7 @@ namespace SpaceSomething.Views
                         if (this.Occupants.Select(kvp => kvp.Value).Sum() > 0)
                         {
                             // Only types with a remaining count are eligible, so the random pick
-                            // never draws an exhausted type and the count at line 182 never goes
+                            // never draws an exhausted type and the count taken below never goes
                             // below zero.
                             var eligibleTypes = this.Occupants.Where(t => t.Value > 0).Select(t => t.Key).ToList();
 
@@ -227,7 +227,8 @@ namespace SpaceSomething.Views
                     var allProjectiles = this.Projectiles.ToList();
 
                     // Index 0 is always the player ship, so enemies start at index 1; the same
-                    // assumption holds in the loops at lines 301 and 355.
+                    // assumption holds in the loops over the player's shots and the dead ships
+                    // below.
                     for (int i = 1; i < this.Ships.Count; i++)
                     {
                         var otherShip = this.Ships[i];
